@@ -1,0 +1,118 @@
+using UnityEngine;
+
+/// <summary>
+/// Handles taps on the remove-ads and review dialog buttons by raycasting from the main camera.
+/// </summary>
+public class RemoveAdsButtons : MonoBehaviour
+{
+	Ray ray;
+	RaycastHit hit;
+	Stats gameStat;
+
+	private GameObject ads;
+	private GameObject review;
+
+	private GameObject adsyes;
+	private GameObject adsno;
+	private GameObject reviewYes;
+	private GameObject reviewNo;
+
+	private GoogleBilling billing;
+	private GooglePlayService playService;
+
+	private float clickTimer;
+
+	void Awake ()
+	{
+		gameStat = GameObject.Find ("GameStats").GetComponent<Stats> ();
+		ads = GameObject.Find ("RemoveAdsDialog");
+		review = GameObject.Find ("ReviewDialog");
+
+		adsyes = GameObject.Find ("RemoveAdsDialogYes");
+		adsno = GameObject.Find ("RemoveAdsDialogNo");
+		reviewYes = GameObject.Find ("ReviewDialogYes");
+		reviewNo = GameObject.Find ("ReviewDialogNo");
+
+		billing = GameObject.Find ("GoogleBilling").GetComponent<GoogleBilling> ();
+		playService = GameObject.Find ("GooglePlayService").GetComponent<GooglePlayService> ();
+	}
+
+	void Update ()
+	{
+
+		// No tap is handled, on either dialog, until billing setup has completed.
+		if (billing.SetupComplete && Input.GetMouseButtonUp (0))
+		{
+			// The countdown runs only on frames with a button release, so the 0.05 s pause after
+			// an ads choice is spent over several releases.
+			if (clickTimer <= 0)
+			{
+				ray = Camera.main.ScreenPointToRay (Input.mousePosition);
+
+				if (Physics.Raycast (ray, out hit))
+				{
+					if (hit.transform.name == "RemoveAdsDialogNo")
+					{
+						clickTimer = 0.05f;
+
+						// Both renderer and collider are turned off so a hidden button can no
+						// longer catch raycasts.
+						ads.renderer.enabled = false;
+
+						adsyes.renderer.enabled = false;
+						adsyes.collider.enabled = false;
+						adsno.renderer.enabled = false;
+						adsno.collider.enabled = false;
+						
+					}
+					else if (hit.transform.name == "RemoveAdsDialogYes")
+					{
+						clickTimer = 0.05f;
+
+						billing.requestPurchase ("remove_ads");
+
+						ads.renderer.enabled = false;
+
+						adsyes.renderer.enabled = false;
+						adsyes.collider.enabled = false;
+						adsno.renderer.enabled = false;
+						adsno.collider.enabled = false;
+
+					}
+					else if (hit.transform.name == "ReviewDialogNo")
+					{
+						review.renderer.enabled = false;
+
+						
+						reviewYes.renderer.enabled = false;
+						reviewYes.collider.enabled = false;
+						reviewNo.renderer.enabled = false;
+						reviewNo.collider.enabled = false;
+					}
+					else if (hit.transform.name == "ReviewDialogYes")
+					{
+						Debug.Log ("Hit review dialog yes.");
+						
+						playService.RateApplication ();
+						
+						review.renderer.enabled = false;
+						
+						
+						reviewYes.renderer.enabled = false;
+						reviewNo.renderer.enabled = false;
+						
+						reviewYes.collider.enabled = false;
+						reviewNo.collider.enabled = false;
+
+						// Once set, ReviewDialogPopup stops requesting further review prompts.
+						gameStat.ReviewedApp = true;
+					}
+				}
+			}
+			else
+			{
+				clickTimer -= Time.deltaTime;
+			}
+		}
+	}
+}
