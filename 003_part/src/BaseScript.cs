@@ -65,7 +65,7 @@ public abstract class BaseScript : MonoBehaviour
 
         var nav = new UserNavigationMessage
         {
-            MessageType = MessageTypes.UserNavigationMessage,
+            MessageType = MessageTypes.UserNavigation,
             SerializedXMLData = Serializer.SerializeToString(navi),
         };
 

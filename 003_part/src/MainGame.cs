@@ -131,11 +131,11 @@ public class MainGame : MonoBehaviour {
 		}
 
 		if(!stats.AchievedCommittment) {
-			if(stats.LastPlayedDate.AddDays(1.0d) < System.DateTime.Now && stats.LastPlayedDate.AddDays(2.0d) < System.DateTime.Now) {
+			if(stats.LastPlayedDate.AddDays(1.0d) < System.DateTime.Now && stats.LastPlayedDate.AddDays(2.0d) >= System.DateTime.Now) {
 				stats.LastPlayedDate = System.DateTime.Now;
 				stats.ConsecutiveDaysPlayed++;
 			}
-			else if( stats.LastPlayedDate.AddDays(2.0d) >= System.DateTime.Now ){
+			else if( stats.LastPlayedDate.AddDays(2.0d) < System.DateTime.Now ){
 				stats.LastPlayedDate = System.DateTime.Now;
 				stats.ConsecutiveDaysPlayed = 1;
 			}

@@ -30,8 +30,11 @@ public class SaveMeScreen : MonoBehaviour, IModalDialogUser, IGoogleBilling {
 
 	void Update () {
 		showTimer += Time.deltaTime;
-		// When astronauts are short, a click does nothing here and the screen times out to
-		// CrashReport.
+		// When astronauts are short, a click raises the purchase prompt instead.
+		if(SaveMeClicked && stats.CurrentAstronauts < stats.currentSavesUsed * 3) {
+			SaveMeClicked = false;
+			needToBuy = true;
+		}
 		if(SaveMeClicked && stats.CurrentAstronauts >= stats.currentSavesUsed * 3) {
 			SaveMeClicked = false;
 			stats.CurrentAstronauts -= stats.currentSavesUsed * 3;

@@ -1,0 +1,7 @@
+/// <summary>
+/// Told by GoogleBilling of each SKU whose consume completed.
+/// </summary>
+public interface IGoogleBilling
+{
+	void PurchasedSku (string sku);
+}

@@ -1,0 +1,17 @@
+using System;
+
+/// <summary>
+/// The start: does the Unity player's part. Starts at the level named on the command line (Title
+/// by default), plays the device input read from standard input, and quits at its end.
+/// </summary>
+public static class Program
+{
+	public static void Main (string[] args)
+	{
+		Device.Start (args.Length > 0 ? args [0] : "Title");
+		string line;
+		while ((line = Console.ReadLine ()) != null)
+			Device.Do (line);
+		Device.Quit ();
+	}
+}
