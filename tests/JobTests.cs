@@ -323,20 +323,24 @@ public class JobTests
 		HttpClient.DefaultProxy = new WebProxy ("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
 		try {
 			Play.Start ("Title");
-			using TcpClient client = await listener.AcceptTcpClientAsync ().WaitAsync (TimeSpan.FromSeconds (10));
-			StreamReader request = new StreamReader (client.GetStream (), Encoding.ASCII);
-			Assert.Equal ("POST http://analytics.example/api/message HTTP/1.1", request.ReadLine ());
-			string[] headers = Enumerable.Range (0, 20).Select (i => request.ReadLine ()).TakeWhile (h => h != "").ToArray ();
-			Assert.Contains ("Content-Type: application/x-www-form-urlencoded", headers);
-			char[] body = new char[int.Parse (headers.Single (h => h.StartsWith ("Content-Length: ")).Substring (16))];
-			request.ReadBlock (body, 0, body.Length);
+			// A request left over from an earlier test may come first.
+			IMessage message;
+			UserNavigation navigation;
+			do {
+				using TcpClient client = await listener.AcceptTcpClientAsync ().WaitAsync (TimeSpan.FromSeconds (10));
+				StreamReader request = new StreamReader (client.GetStream (), Encoding.ASCII);
+				Assert.Equal ("POST http://analytics.example/api/message HTTP/1.1", request.ReadLine ());
+				string[] headers = Enumerable.Range (0, 20).Select (i => request.ReadLine ()).TakeWhile (h => h != "").ToArray ();
+				Assert.Contains ("Content-Type: application/x-www-form-urlencoded", headers);
+				char[] body = new char[int.Parse (headers.Single (h => h.StartsWith ("Content-Length: ")).Substring (16))];
+				request.ReadBlock (body, 0, body.Length);
 
-			string form = WebUtility.UrlDecode (new string (body));
-			IMessage message = Serializer.DeserializeFromString<IMessage> (form.Substring (1));
-			UserNavigation navigation = Serializer.DeserializeFromString<UserNavigation> (message.SerializedXMLData);
+				string form = WebUtility.UrlDecode (new string (body));
+				message = Serializer.DeserializeFromString<IMessage> (form.Substring (1));
+				navigation = Serializer.DeserializeFromString<UserNavigation> (message.SerializedXMLData);
+			} while (navigation.SceneName != "Title");
 			Assert.Equal (MessageTypes.UserNavigation, message.MessageType);
 			Assert.Equal ("New Game", navigation.PreviousSceneName);
-			Assert.Equal ("Title", navigation.SceneName);
 			Assert.Equal (Environment.MachineName, navigation.Device.DeviceName);
 		} finally {
 			HttpClient.DefaultProxy = Play.NoServer;
