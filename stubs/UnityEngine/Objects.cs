@@ -104,7 +104,7 @@ namespace UnityEngine
 		}
 
 		// Calls the method of that name on each script of the object, as SendMessage does.
-		public void SendMessage (string method, params object[] args)
+		internal void SendMessage (string method, params object[] args)
 		{
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour> ().ToList ())
 				Engine.Invoke (b, method, args);
@@ -242,7 +242,6 @@ namespace UnityEngine
 
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 100;
 
 		public static Camera main { get { return GameObject.Find ("Main Camera").GetComponent<Camera> (); } }

@@ -108,7 +108,7 @@ namespace UnityEngine
 
 	public enum KeyCode { None, Escape }
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public enum RuntimePlatform { Android }
 
