@@ -28,12 +28,13 @@ public static class Device
 				Engine.Frame ();
 			break;
 		case "tap":
-			Input.pointedObject = GameObject.Find (arg);
-			if (Input.pointedObject == null)
+			GameObject target = GameObject.Find (arg);
+			if (target == null)
 				Console.WriteLine ("Nothing named " + arg + " to tap.");
+			Input.pointedObject = target;
 			Input.mouseHeld = true;
 			Frame ();
-			Input.pointedObject = GameObject.Find (arg);
+			Input.pointedObject = target;
 			Input.mouseReleased = true;
 			Frame ();
 			break;
@@ -67,11 +68,6 @@ public static class Device
 			Console.WriteLine ("Unknown input: " + line);
 			break;
 		}
-	}
-
-	public static void Quit ()
-	{
-		Engine.Quit ();
 	}
 
 	static void Touch (TouchPhase phase, float dy)

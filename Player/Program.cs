@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 /// <summary>
 /// The start: does the Unity player's part. Starts at the level named on the command line (Title
@@ -12,6 +13,6 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine ()) != null)
 			Device.Do (line);
-		Device.Quit ();
+		Engine.Quit ();
 	}
 }
