@@ -9,12 +9,12 @@ using UnityEngine;
 /// </summary>
 public static class Device
 {
-	public static void Start (string level)
+	public static bool Start (string level)
 	{
 		Engine.Reset ();
 		Engine.BuildLevel = Levels.Build;
 		Engine.Build (Levels.Kept);
-		Engine.LoadLevel (level);
+		return Load (level);
 	}
 
 	public static void Do (string line)
@@ -57,7 +57,7 @@ public static class Device
 			Engine.Broadcast ("OnApplicationPause", words [0] == "pause");
 			break;
 		case "load":
-			Engine.LoadLevel (arg);
+			Load (arg);
 			break;
 		case "look":
 			Look ();
@@ -68,6 +68,18 @@ public static class Device
 			Console.WriteLine ("Unknown input: " + line);
 			break;
 		}
+	}
+
+	// Loads the level and runs its first frame, which Unity runs before anyone sees the level or quits.
+	static bool Load (string level)
+	{
+		if (Array.IndexOf (Levels.Names, level) < 0) {
+			Console.WriteLine ("No level named " + level);
+			return false;
+		}
+		Engine.LoadLevel (level);
+		Engine.Frame ();
+		return true;
 	}
 
 	static void Touch (TouchPhase phase, float dy)

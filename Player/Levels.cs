@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -24,8 +23,6 @@ public static class Levels
 
 	public static void Build (string level)
 	{
-		if (Array.IndexOf (Names, level) < 0)
-			throw new ArgumentException ("No level named " + level);
 		Object ("Main Camera").AddComponent<Camera> ();
 		Object ("Analytics").AddComponent<AnalyticsScript> ();
 		switch (level) {

@@ -9,7 +9,10 @@ public static class Program
 {
 	public static void Main (string[] args)
 	{
-		Device.Start (args.Length > 0 ? args [0] : "Title");
+		if (!Device.Start (args.Length > 0 ? args [0] : "Title")) {
+			Environment.ExitCode = 1;
+			return;
+		}
 		string line;
 		while ((line = Console.ReadLine ()) != null)
 			Device.Do (line);

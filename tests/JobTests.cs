@@ -38,16 +38,16 @@ public class JobTests
 	{
 		Stats stats = Play.Start ("Game", "wait 3");
 
-		// The intro to x -75 takes 33 frames, then 117 frames at speed 100.
-		Assert.Equal (23.4f, stats.CurrentMilesTraveled, 2);
-		Assert.Equal ("23 M", Play.Text ("MilesValue"));
+		// The intro to x -75 takes 33 frames, then 118 frames at speed 100.
+		Assert.Equal (23.6f, stats.CurrentMilesTraveled, 2);
+		Assert.Equal ("24 M", Play.Text ("MilesValue"));
 		Assert.Equal ("0 Coins", Play.Text ("CoinsValue"));
 		Assert.Equal ("100", Play.Text ("Speed"));
 		Assert.Equal ("x 0", Play.Text ("AstronautCounter"));
 
 		stats.IsBoost = true;
 		Play.Do ("wait 1");
-		Assert.Equal (43.4f, stats.CurrentMilesTraveled, 2);
+		Assert.Equal (43.6f, stats.CurrentMilesTraveled, 2);
 		Assert.Equal ("200", Play.Text ("Speed"));
 	}
 
@@ -164,11 +164,11 @@ public class JobTests
 	[Fact]
 	public void CrashReportAddsTheRunToTotalsAndAchievementsSavesAndPlaysAgain ()
 	{
-		Stats stats = Play.Start ("CrashReport");
+		Stats stats = Play.Start ("Game");
 		stats.CurrentCoins = 1500;
 		stats.CurrentMilesTraveled = 10000.4f;
 		stats.TotalCoins = 999000;
-		Play.Do ("wait 0.02");
+		Play.Do ("load CrashReport");
 
 		Assert.Equal ("1500", Play.Text ("CoinsValue"));
 		Assert.Equal ("10000 Miles", Play.Text ("DistanceValue"));
@@ -216,6 +216,7 @@ public class JobTests
 	public void UpgradeSpendsCoinsRaisesTheLevelRedrawsAndSavesOnLeaving ()
 	{
 		Stats stats = Play.Start ("Upgrades");
+		Assert.Equal ("1000", Play.Text ("ShieldDurationValue"));
 		stats.TotalCoins = 5000;
 
 		Play.Do ("tap ShieldUpgrade", "wait 0.02");
@@ -234,9 +235,9 @@ public class JobTests
 	[Fact]
 	public void AchievementsAreListedSortedColouredAndScrollWithInertia ()
 	{
-		Stats stats = Play.Start ("Achievements");
+		Stats stats = Play.Start ("MainMenu");
 		stats.AchievedEmeraldLevel = true;
-		Play.Do ("wait 0.02");
+		Play.Do ("load Achievements");
 
 		string[] titles = AchievementManager.GetAchievements (stats).Select (a => a.AchievementName).OrderBy (n => n, StringComparer.Ordinal).ToArray ();
 		string[] rows = GUI.drawn.Where (d => d.StartsWith ("box") && titles.Any (t => d.StartsWith ("box \"" + t + "\""))).ToArray ();

@@ -15,7 +15,7 @@ using Xunit;
 /// </summary>
 public static class Play
 {
-	public static readonly string Prefs = Path.Combine (Path.GetTempPath (), "galaxy-runner-test-prefs.txt");
+	public static readonly string Prefs = Path.Combine (Path.GetTempPath (), "test-prefs.txt");
 	// Web requests go to a loopback port where nothing listens, unless a test listens itself.
 	public static readonly IWebProxy NoServer = new WebProxy ("http://127.0.0.1:9");
 	public static StringWriter Output;

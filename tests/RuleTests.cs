@@ -142,9 +142,9 @@ public class RuleTests
 	[Fact]
 	public void RemoveAdsNagCountStopsAtThreeAndOnceAdsAreRemoved ()
 	{
-		Stats stats = Play.Start ("CrashReport");
+		Stats stats = Play.Start ("Game");
 		stats.RemoveAdNagCount = 3;
-		Play.Do ("wait 0.02");
+		Play.Do ("load CrashReport");
 		Assert.Equal (3, stats.RemoveAdNagCount);
 
 		stats = Play.Start ("MainMenu");

@@ -9,7 +9,7 @@ using HandlerMessage = MitaRio.ExceptionHandler.Client.Models.Message;
 
 UserNavigation navigation = new UserNavigation {
 	Device = new Device { DeviceName = "Example phone", ModelNumber = "X-1" },
-	GameName = "Galaxy Runner",
+	GameName = "Example game",
 	PreviousSceneName = "MainMenu",
 	SceneName = "Game",
 };
