@@ -54,7 +54,11 @@ public class JobTests
 	[Fact]
 	public void PauseShowsThePausedScreenAndASecondPressCountsDown ()
 	{
-		Stats stats = Play.Start ("Game", "wait 1", "tap PauseButton");
+		Stats stats = Play.Start ("Game", "wait 1");
+		// The finger rests on the button for some frames before it lifts: one press.
+		Input.pointedObject = GameObject.Find ("PauseButton");
+		Input.mouseHeld = true;
+		Play.Do ("wait 0.1", "tap PauseButton");
 		float miles = stats.CurrentMilesTraveled;
 		Play.Do ("wait 1");
 		Assert.True (stats.IsPaused);
@@ -64,7 +68,7 @@ public class JobTests
 		Play.Do ("tap PauseButton");
 		Assert.False (Play.Shown ("PausedUI"));
 		Assert.True (Play.Shown ("Three"));
-		Play.Do ("wait 1");
+		Play.Do ("wait 1.1");
 		Assert.True (Play.Shown ("Two"));
 		Play.Do ("wait 1");
 		Assert.True (Play.Shown ("One"));

@@ -58,16 +58,19 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void AnUpgradeNeedsMoreCoinsThanItsPriceAndStopsAtLevelSix ()
+	public void AnUpgradeNeedsMoreCoinsThanItsPriceAndStopsAtLevelFive ()
 	{
 		Stats stats = Play.Start ("Upgrades");
 		stats.TotalCoins = 1000;
-		stats.BoostLevel = 6;
-		Play.Do ("tap MagnetUpgrade", "wait 0.02", "tap BoostUpgrade", "wait 0.02");
-
+		Play.Do ("tap MagnetUpgrade", "wait 0.02");
 		Assert.Equal (1, stats.MagnetLevel);
-		Assert.Equal (6, stats.BoostLevel);
 		Assert.Equal (1000, stats.TotalCoins);
+
+		stats.TotalCoins = 100000000;
+		stats.BoostLevel = 5;
+		Play.Do ("tap BoostUpgrade", "wait 0.02");
+		Assert.Equal (5, stats.BoostLevel);
+		Assert.Equal (100000000, stats.TotalCoins);
 	}
 
 	[Fact]

@@ -108,7 +108,7 @@ public class Achievements : MonoBehaviour
             float timeSinceTouchPhaseEnded = (Time.time - timeTouchPhaseEnded) / inertiaDuration;
             float frameVelocity = Mathf.Lerp(scrollVelocity, 0, timeSinceTouchPhaseEnded);
             scrollPosition.y += frameVelocity * Time.deltaTime;
-            if (timeSinceTouchPhaseEnded >= inertiaDuration) scrollVelocity = 0;
+            if (timeSinceTouchPhaseEnded >= 1) scrollVelocity = 0;
         }
     }
 	

@@ -51,6 +51,8 @@ public class CrashScreen : MonoBehaviour, IModalDialogUser
         else
         {
             Application.LoadLevel("MainMenu");
+            enabled = false;
+            return;
         }
 
         // Totals are updated before the achievement checks because the coin achievements test

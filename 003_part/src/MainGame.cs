@@ -32,6 +32,7 @@ public class MainGame : MonoBehaviour {
 		}
 		else	{
 			Application.LoadLevel("MainMenu");
+			enabled = false;
 		}
 
         billing = GameObject.Find("GoogleBilling").GetComponent<GoogleBilling>();
@@ -75,7 +76,7 @@ public class MainGame : MonoBehaviour {
         }
 		// Taps are ignored during the countdown so the pause button cannot be pressed again
 		// mid-countdown.
-		if (Input.GetMouseButton(0) && !pauseCounterRunning)
+		if (Input.GetMouseButtonUp(0) && !pauseCounterRunning)
 		{
 			ray = Camera.main.ScreenPointToRay(Input.mousePosition);		
 			if (Physics.Raycast(ray, out hit))		{

@@ -39,12 +39,13 @@ public class RemoveAdsButtons : MonoBehaviour
 
 	void Update ()
 	{
+		// The 0.05 s pause after an ads choice counts down on every frame.
+		if (clickTimer > 0)
+			clickTimer -= Time.deltaTime;
 
 		// No tap is handled, on either dialog, until billing setup has completed.
 		if (billing.SetupComplete && Input.GetMouseButtonUp (0))
 		{
-			// The countdown runs only on frames with a button release, so the 0.05 s pause after
-			// an ads choice is spent over several releases.
 			if (clickTimer <= 0)
 			{
 				ray = Camera.main.ScreenPointToRay (Input.mousePosition);
@@ -108,10 +109,6 @@ public class RemoveAdsButtons : MonoBehaviour
 						gameStat.ReviewedApp = true;
 					}
 				}
-			}
-			else
-			{
-				clickTimer -= Time.deltaTime;
 			}
 		}
 	}

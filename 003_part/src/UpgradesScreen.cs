@@ -123,7 +123,7 @@ public class UpgradesScreen  : MonoBehaviour{
 	// Update is called once per frame
 	void Update () {
 		//Upgrade the shield and save the stats
-		if(ShieldUpgradeClicked && stats.ShieldLevel<6)
+		if(ShieldUpgradeClicked && stats.ShieldLevel<5)
 		{
 			var nextLevelCost = Mathf.Pow(10,2 + stats.ShieldLevel);
 			Debug.Log("CurrentCost: " + nextLevelCost.ToString());
@@ -138,7 +138,7 @@ public class UpgradesScreen  : MonoBehaviour{
 			}
 		}
 		//Upgrade the boost and save the stats.
-		if(BoostUpgradeClicked && stats.BoostLevel<6)
+		if(BoostUpgradeClicked && stats.BoostLevel<5)
 		{
 			var nextLevelCost = Mathf.Pow(10,2 + stats.BoostLevel);
 			if(stats.TotalCoins>nextLevelCost)
@@ -149,7 +149,7 @@ public class UpgradesScreen  : MonoBehaviour{
 			}
 		}
 		//Upgrade the Magnet and save the stats.
-		if(MagnetUpgradeClicked && stats.MagnetLevel<6)
+		if(MagnetUpgradeClicked && stats.MagnetLevel<5)
 		{
 			var nextLevelCost = Mathf.Pow(10,2 + stats.MagnetLevel);
 			if(stats.TotalCoins>nextLevelCost)
@@ -160,7 +160,7 @@ public class UpgradesScreen  : MonoBehaviour{
 			}
 		}
 		//Upgrade the Gem Spawner and save the stats.
-		if(GemUpgradeClicked && stats.GemLevel<6)
+		if(GemUpgradeClicked && stats.GemLevel<5)
 		{
 			var nextLevelCost = Mathf.Pow(10,2 + stats.GemLevel);
 			if(stats.TotalCoins>nextLevelCost)

@@ -28,9 +28,10 @@ public class WarpZone : MonoBehaviour
 		if(gameStats != null){
 			stats = gameStats.GetComponent<Stats>();
 		}else{
-			// LoadLevel does not stop this frame, so stats stays null. Update reads stats and
-			// would fail before the level changes.
+			// LoadLevel does not stop this frame, so stats stays null: this script stops until the
+			// level changes.
 			Application.LoadLevel("MainMenu");	
+			enabled = false;
 		}
 		warpZoneDurration = UnityEngine.Random.Range(15f, 25f);
 	}
