@@ -48,7 +48,7 @@ public class Achievements : MonoBehaviour
 
 	private bool BackClicked;
 
-	private List<Achievement> achives = new List<Achievement>();
+	private List<Achievement> achievements = new List<Achievement>();
 	Stats stats;
 	
 	Rect windowRect;
@@ -66,10 +66,10 @@ public class Achievements : MonoBehaviour
 		
 		stats = GameObject.Find("GameStats").GetComponent<Stats>();
 		// load the achievements
-		achives = AchievementManager.GetAchievements(stats);
+		achievements = AchievementManager.GetAchievements(stats);
 		
 	    // The order comes from Achievement's own default comparison.
-	    achives.Sort();
+	    achievements.Sort();
 	}
 	
     private void Update()
@@ -105,10 +105,10 @@ public class Achievements : MonoBehaviour
         {
             // Elapsed time as a fraction of inertiaDuration. Lerp clamps at 1, so 0.25 s after
             // release gives 0.5 and half the speed.
-            float timeSinceTouchPhaseEnded = (Time.time - timeTouchPhaseEnded) / inertiaDuration;
-            float frameVelocity = Mathf.Lerp(scrollVelocity, 0, timeSinceTouchPhaseEnded);
+            float inertiaProgress = (Time.time - timeTouchPhaseEnded) / inertiaDuration;
+            float frameVelocity = Mathf.Lerp(scrollVelocity, 0, inertiaProgress);
             scrollPosition.y += frameVelocity * Time.deltaTime;
-            if (timeSinceTouchPhaseEnded >= 1) scrollVelocity = 0;
+            if (inertiaProgress >= 1) scrollVelocity = 0;
         }
     }
 	
@@ -122,7 +122,7 @@ public class Achievements : MonoBehaviour
 		
 		// create a view area
 		Rect viewRect = new Rect(0 - ListPadding.x, 0 - ListPadding.y,
-		                         rowSize.x + ListPadding.x * 2, achives.Count * rowSize.y + ListPadding.y * 2);
+		                         rowSize.x + ListPadding.x * 2, achievements.Count * rowSize.y + ListPadding.y * 2);
 		
 		// create a group for he entire menu
 		Vector2 menuSize = new Vector2(windowRect.width, windowRect.height);
@@ -140,11 +140,11 @@ public class Achievements : MonoBehaviour
 		
 		// show our achievements
 		float topPos = 0;
-		foreach( Achievement achieve in achives )
+		foreach( Achievement achievement in achievements )
 		{
 			// The two styles are shared by every row, so their colour must be set again before
 			// each row is drawn.
-			if(achieve.Achieved)
+			if(achievement.Achieved)
 			{
 				achievementTitleStyle.normal.textColor = AchievedColor;
 				achievementStyle.normal.textColor = AchievedColor;				
@@ -157,12 +157,12 @@ public class Achievements : MonoBehaviour
 			
 			// show the header part
 			// get the achievement name
-			GUI.Box(new Rect(0, topPos, windowRect.width, rowSize.y), achieve.AchievementName, achievementTitleStyle);
+			GUI.Box(new Rect(0, topPos, windowRect.width, rowSize.y), achievement.AchievementName, achievementTitleStyle);
 			
 			
 			// show the description
 			// get the achievement description
-			GUI.Box(new Rect(0, topPos, windowRect.width, rowSize.y), achieve.AchievementDescription, achievementStyle);
+			GUI.Box(new Rect(0, topPos, windowRect.width, rowSize.y), achievement.AchievementDescription, achievementStyle);
 			topPos += 65;
 			
 			

@@ -43,14 +43,14 @@ public abstract class BaseScript : MonoBehaviour
         // load is reported once.
         if (shouldRecord)
         {
-            StartCoroutine(UserNavigations());
+            StartCoroutine(SendUserNavigation());
             shouldRecord = false;
         }
     }
 
-    private IEnumerator UserNavigations()
+    private IEnumerator SendUserNavigation()
     {
-        var navi = new UserNavigation
+        var navigation = new UserNavigation
         {
             Device = new Device
             {
@@ -63,15 +63,15 @@ public abstract class BaseScript : MonoBehaviour
             SceneName = Globals.CurrentScene,
         };
 
-        var nav = new UserNavigationMessage
+        var message = new UserNavigationMessage
         {
             MessageType = MessageTypes.UserNavigation,
-            SerializedXMLData = Serializer.SerializeToString(navi),
+            SerializedXMLData = Serializer.SerializeToString(navigation),
         };
 
         
         // Yielding on the request lets it complete in the background; the response is never read.
-        var w = WebService.SendWebRequest(nav);
+        var w = WebService.SendWebRequest(message);
         yield return w;
     }
 

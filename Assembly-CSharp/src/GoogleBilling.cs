@@ -46,7 +46,7 @@ public class GoogleBilling : MonoBehaviour
     public bool ConsumingInventory25Astronauts;
     public bool ConsumingInventory100Astronauts;
 
-    public IGoogleBilling billing;
+    public IGoogleBilling purchaseCallback;
     AndroidJavaObject iab;
 
     private void Start()
@@ -55,10 +55,10 @@ public class GoogleBilling : MonoBehaviour
         // object by name, so renaming it in the scene breaks every On... callback.
         Debug.Log("Starting... GO:name: " + this.gameObject.name);
         // need to do all this so the IABPlugin class can properly reference the game object and messages can be sent back from android to unity.
-        using (AndroidJavaClass cls_player = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
             Debug.Log("Using unity com player unityplayer");
-            using (AndroidJavaObject obj_activity = cls_player.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 Debug.Log("Using currentActivity");
                 // make sure this class name matches the intended class on the Android source.  Case and package path all matter.
@@ -326,8 +326,8 @@ public class GoogleBilling : MonoBehaviour
         // The callback is whichever one the last requestPurchase call supplied. It is never
         // cleared, so it also hears about consumes that later calls start, including ones from
         // ConsumeAllItems.
-        if (billing != null)
-            billing.PurchasedSku(message);
+        if (purchaseCallback != null)
+            purchaseCallback.PurchasedSku(message);
         Debug.Log("Saving updated stats.");
         // Stats are saved after every consume callback, including one whose SKU matched no case.
         stats.Save();
@@ -377,7 +377,7 @@ public class GoogleBilling : MonoBehaviour
     {
         // This replaces any earlier callback. Only the most recent requester is notified when a
         // consume completes.
-        billing = callback;
+        purchaseCallback = callback;
         requestPurchase(sku);
     }
 
@@ -507,7 +507,7 @@ public class GoogleBilling : MonoBehaviour
     /// This asks the plugin to mark its current async operation as finished, so a new request can
     /// start.
     /// </summary>
-    internal void EndPreviousAsyncOpperation()
+    internal void EndPreviousAsyncOperation()
     {
         flagEndAsync();
     }

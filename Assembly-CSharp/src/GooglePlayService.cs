@@ -12,9 +12,9 @@ public class GooglePlayService : MonoBehaviour
 	{
 		stats = GameObject.Find("GameStats").GetComponent<Stats>();
 		UnityEngine.Debug.Log("Creating a new java object.");
-		using(AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using(AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
 		{
-			using (AndroidJavaObject activity = jc.GetStatic<AndroidJavaObject>("currentActivity")) 
+			using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity")) 
 			{
 				// The plugin receives this GameObject's name, so renaming the object in the scene
 				// changes what the Java side is given.

@@ -40,9 +40,9 @@ public class MainGame : MonoBehaviour {
 		coins   = GameObject.Find("CoinsValue").GetComponent<GUIText>();
 		distance = GameObject.Find("MilesValue").GetComponent<GUIText>();
         speed = GameObject.Find("Speed").GetComponent<TextMesh>();
-		GameObject pausedButton = GameObject.Find("PauseButton");
+		GameObject pauseButton = GameObject.Find("PauseButton");
 		// The pause button sits 20 units in from the bottom-right screen corner.
-		pausedButton.transform.position = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, Camera.main.pixelHeight,0)).x - 20, Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, 0,0)).y + 20, 0);
+		pauseButton.transform.position = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, Camera.main.pixelHeight,0)).x - 20, Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, 0,0)).y + 20, 0);
 
 		GameObject astronautsCounter = GameObject.Find("AstronautCounter");
 		astronautsCounter.transform.position = new Vector3(Camera.main.ScreenToWorldPoint(new Vector3(0, 0,0)).x + 10, Camera.main.ScreenToWorldPoint(new Vector3(0, 0,0)).y + 30, 0);

@@ -34,7 +34,7 @@ public class ObjectGenerator : MonoBehaviour {
 	private float astronautIntervalTimer = 0.0f;
 	private Renderer coinRenderer;
 	private float coinGeneratorTimer = 0.0f;
-	private float coinDurration = 2.0f;
+	private float coinInterval = 2.0f;
 
 	void Start () {
 		coinRenderer = Coin.GetComponent<Renderer>();
@@ -59,7 +59,7 @@ public class ObjectGenerator : MonoBehaviour {
 		coinGeneratorTimer += Time.deltaTime;
 
 		//Generate coins
-		if(coinGeneratorTimer > coinDurration) {
+		if(coinGeneratorTimer > coinInterval) {
 			// Random.Range with int arguments excludes the upper bound, so rows run from -80 to 60
 			// in steps of 20.
 			int height = Mathf.RoundToInt(Random.Range(-4, 4) * 20);

@@ -7,13 +7,13 @@ public class RemoveAdsButtons : MonoBehaviour
 {
 	Ray ray;
 	RaycastHit hit;
-	Stats gameStat;
+	Stats stats;
 
 	private GameObject ads;
 	private GameObject review;
 
-	private GameObject adsyes;
-	private GameObject adsno;
+	private GameObject adsYes;
+	private GameObject adsNo;
 	private GameObject reviewYes;
 	private GameObject reviewNo;
 
@@ -24,12 +24,12 @@ public class RemoveAdsButtons : MonoBehaviour
 
 	void Awake ()
 	{
-		gameStat = GameObject.Find ("GameStats").GetComponent<Stats> ();
+		stats = GameObject.Find ("GameStats").GetComponent<Stats> ();
 		ads = GameObject.Find ("RemoveAdsDialog");
 		review = GameObject.Find ("ReviewDialog");
 
-		adsyes = GameObject.Find ("RemoveAdsDialogYes");
-		adsno = GameObject.Find ("RemoveAdsDialogNo");
+		adsYes = GameObject.Find ("RemoveAdsDialogYes");
+		adsNo = GameObject.Find ("RemoveAdsDialogNo");
 		reviewYes = GameObject.Find ("ReviewDialogYes");
 		reviewNo = GameObject.Find ("ReviewDialogNo");
 
@@ -60,10 +60,10 @@ public class RemoveAdsButtons : MonoBehaviour
 						// longer catch raycasts.
 						ads.renderer.enabled = false;
 
-						adsyes.renderer.enabled = false;
-						adsyes.collider.enabled = false;
-						adsno.renderer.enabled = false;
-						adsno.collider.enabled = false;
+						adsYes.renderer.enabled = false;
+						adsYes.collider.enabled = false;
+						adsNo.renderer.enabled = false;
+						adsNo.collider.enabled = false;
 						
 					}
 					else if (hit.transform.name == "RemoveAdsDialogYes")
@@ -74,10 +74,10 @@ public class RemoveAdsButtons : MonoBehaviour
 
 						ads.renderer.enabled = false;
 
-						adsyes.renderer.enabled = false;
-						adsyes.collider.enabled = false;
-						adsno.renderer.enabled = false;
-						adsno.collider.enabled = false;
+						adsYes.renderer.enabled = false;
+						adsYes.collider.enabled = false;
+						adsNo.renderer.enabled = false;
+						adsNo.collider.enabled = false;
 
 					}
 					else if (hit.transform.name == "ReviewDialogNo")
@@ -106,7 +106,7 @@ public class RemoveAdsButtons : MonoBehaviour
 						reviewNo.collider.enabled = false;
 
 						// Once set, ReviewDialogPopup stops requesting further review prompts.
-						gameStat.ReviewedApp = true;
+						stats.ReviewedApp = true;
 					}
 				}
 			}

@@ -10,7 +10,7 @@ public class WarpZone : MonoBehaviour
 	public GameObject WormHoleExit;
 	private float screenTimer;
 	private bool shipLaunched;
-	private float warpZoneDurration;
+	private float warpZoneDuration;
 	
 	private Renderer coinRenderer;
 	
@@ -33,7 +33,7 @@ public class WarpZone : MonoBehaviour
 			Application.LoadLevel("MainMenu");	
 			enabled = false;
 		}
-		warpZoneDurration = UnityEngine.Random.Range(15f, 25f);
+		warpZoneDuration = UnityEngine.Random.Range(15f, 25f);
 	}
 
 	// Use this for initialization
@@ -78,7 +78,7 @@ public class WarpZone : MonoBehaviour
 			
 			// Exits appear only after the random 15 to 25 second duration set in Awake, and only
 			// once CoinRotation.LastMovedCoin has been set.
-			if(screenTimer > warpZoneDurration && CoinRotation.LastMovedCoin != null)
+			if(screenTimer > warpZoneDuration && CoinRotation.LastMovedCoin != null)
 			{
 				//Generate new worm holes once the ship has passed the current ones.
 				if(topWormHoleGenerated != null){
