@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class Achievements : MonoBehaviour
 {		
-	#region Public propeties
+	#region Public properties
 
 	// General
 	public float HeaderHeight = 20;
@@ -127,8 +127,6 @@ public class Achievements : MonoBehaviour
 		// create a group for he entire menu
 		Vector2 menuSize = new Vector2(windowRect.width, windowRect.height);
 		
-		Rect menuRect = new Rect(0, 0, menuSize.x, menuSize.y);
-		
 		// create an area to hold the background
 		Rect background = new Rect(MarginLeft, MarginTop, menuSize.x - MarginLeft, menuSize.y);
 		// The background is drawn before the scroll view so the rows appear on top of it.
@@ -174,7 +172,7 @@ public class Achievements : MonoBehaviour
 		
 		
 		
-		// check for ezit
+		// check for exit
 		if(Input.GetMouseButton(0))
 		{
 			// get mouse position
@@ -182,7 +180,7 @@ public class Achievements : MonoBehaviour
 			if(Physics.Raycast(ray,out hit))
 			{
 				// Any other object hit clears the flag. Update loads the menu on its next run.
-				BackClicked = (hit.transform.name == "Back")?true:false;
+				BackClicked = hit.transform.name == "Back";
 			}
 		}
 

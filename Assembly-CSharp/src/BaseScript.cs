@@ -71,8 +71,7 @@ public abstract class BaseScript : MonoBehaviour
 
         
         // Yielding on the request lets it complete in the background; the response is never read.
-        var w = WebService.SendWebRequest(message);
-        yield return w;
+        yield return WebService.SendWebRequest(message);
     }
 
     private void OnApplicationPause()

@@ -10,9 +10,7 @@ public class ExitScript : MonoBehaviour {
     {
 		// Get the texture and place it at the centre of the screen
         GUITexture gui = GetComponent<GUITexture>();
-		int yTranslate = Screen.height;
-		int xTranslate = Screen.width;
-		gui.pixelInset = new Rect(xTranslate/2, yTranslate/2, 0, 0);
+		gui.pixelInset = new Rect(Screen.width/2, Screen.height/2, 0, 0);
 		
 		// Input is ignored until two seconds after Start.
 		sleepTimer = 2.0f;

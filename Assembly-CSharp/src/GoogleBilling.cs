@@ -115,7 +115,7 @@ public class GoogleBilling : MonoBehaviour
         // "[remove_ads, tenthousand_coins]" becomes "remove_ads" and "tenthousand_coins". An empty
         // result "[]" yields a single empty entry, which matches no SKU.
         skus = skus.TrimStart('[').TrimEnd(']');
-        List<string> items = skus.Split(',').ToList<string>();
+        List<string> items = skus.Split(',').ToList();
         List<string> trimmedItems = new List<string>();
         // Entries after the first carry a leading space from the separator. Without trimming,
         // Contains would miss every SKU but the first.

@@ -55,8 +55,7 @@ public class MainGame : MonoBehaviour {
 
 	void Start () {
 		ship = GameObject.Find("SpaceFighter");
-        if(!billing.AdsRemoved) {
-        } else {
+        if(billing.AdsRemoved) {
             AdMobAndroid.destroyBanner();
         }
 	}

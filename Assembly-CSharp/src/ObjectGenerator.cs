@@ -62,7 +62,7 @@ public class ObjectGenerator : MonoBehaviour {
 		if(coinGeneratorTimer > coinInterval) {
 			// Random.Range with int arguments excludes the upper bound, so rows run from -80 to 60
 			// in steps of 20.
-			int height = Mathf.RoundToInt(Random.Range(-4, 4) * 20);
+			int height = Random.Range(-4, 4) * 20;
 			GameObject coinPrefab = Coin;
 			Quaternion coinRotation = Quaternion.Euler(90,0,0);
 			// Each later check overrides the earlier one, so the highest threshold passed wins; at

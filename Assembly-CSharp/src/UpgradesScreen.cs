@@ -127,8 +127,8 @@ public class UpgradesScreen  : MonoBehaviour{
 		{
 			var nextLevelCost = Mathf.Pow(10,2 + stats.ShieldLevel);
 			Debug.Log("CurrentCost: " + nextLevelCost.ToString());
-			// Purchase needs strictly more coins than the cost, so exactly 100 coins cannot buy
-			// the 100-coin level. The cost is 10^(2+level): level 1 costs 1000, level 3 costs
+			// Purchase needs strictly more coins than the cost, so exactly 1000 coins cannot buy
+			// the 1000-coin level. The cost is 10^(2+level): level 1 costs 1000, level 3 costs
 			// 100000.
 			if(stats.TotalCoins>nextLevelCost)
 			{

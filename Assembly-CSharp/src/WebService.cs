@@ -15,7 +15,7 @@ public class WebService
     {
         // The body is "=" plus the serialized message, ASCII-encoded, so non-ASCII characters
         // become '?'.
-        return new WWW(WEB_SERVICE_URL, Encoding.ASCII.GetBytes(("=" + Serializer.SerializeToString(msg)).ToCharArray()), new Hashtable());
+        return new WWW(WEB_SERVICE_URL, Encoding.ASCII.GetBytes("=" + Serializer.SerializeToString(msg)), new Hashtable());
     }
 
     private const string WEB_SERVICE_URL = "http://analytics.example/api/message";

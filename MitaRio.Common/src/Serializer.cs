@@ -24,8 +24,7 @@ namespace MitaRio.Common
             memoryStream.Flush();
             memoryStream.Position = 0;
 
-            var base64Str = Convert.ToBase64String(memoryStream.ToArray());
-            return base64Str;
+            return Convert.ToBase64String(memoryStream.ToArray());
         }
     }
 }
